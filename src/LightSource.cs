@@ -37,7 +37,7 @@ public class LightSource : Source {
         var PBintensity = 1 - intensity - .2f;
         PBintensity = PBintensity <= 0f ? 0f : PBintensity;
         PBintensity = PBintensity >= .8f ? .8f : PBintensity;
-        // The overlay alpha is 1 − intensity − 0.2, e.g. intensity 0.5 gives 0.3.
-        if (PBlackRenderer != null) PBlackRenderer.color = new Color(PBlackRenderer.color.r, PBlackRenderer.color.g, PBlackRenderer.color.b, 1 - intensity - .2f);
+        // The overlay alpha is 1 − intensity − 0.2 within 0–0.8, e.g. intensity 0.5 gives 0.3.
+        if (PBlackRenderer != null) PBlackRenderer.color = new Color(PBlackRenderer.color.r, PBlackRenderer.color.g, PBlackRenderer.color.b, PBintensity);
     }
 }
