@@ -89,7 +89,7 @@ public static class Program {
         foreach (var gate in new[] { "Gate1", "Gate2" }) line += $" {gate}={(Get<Collider2D>(gate).enabled ? "locked" : "open")}";
         line += $" story={story.sprite?.name},{F(story.color.a)} soldier={F(Get<Transform>("Soldier").position.x)}";
         foreach (var shown in new[] { "GameOverImage", "Guard", "GuardDown", "EndGameCanvas", "EndGameQuestion", "SaveTheWorld", "FckTheWorld" }) {
-            line += $" {shown}={(Engine.Objects.First(o => o.name == shown).activeInHierarchy ? "on" : "off")}";
+            line += $" {shown}={(Get<Transform>(shown).gameObject.activeInHierarchy ? "on" : "off")}";
         }
         return line;
     }
@@ -115,11 +115,10 @@ public static class Program {
         return gameObject;
     }
 
-    static BoxCollider2D Box(GameObject gameObject, bool isTrigger, float width = 1) {
+    static void Box(GameObject gameObject, bool isTrigger, float width = 1) {
         var box = gameObject.AddComponent<BoxCollider2D>();
         box.isTrigger = isTrigger;
         box.size = new Vector2(width, 1);
-        return box;
     }
 
     static T Source<T>(string name, float x, EventSendConditiion condition, string eventTechName) where T : Source, new() {
@@ -203,8 +202,9 @@ public static class Program {
         Gate("Gate2", 17, "Door2");
         var guard = Place("Guard", 20, 0);
         Box(guard, true);
-        guard.AddComponent<Enemy>().DespairGo = Place("GuardDown", 20, -1);
-        guard.GetComponent<Enemy>().DespairGo.AddComponent<SpriteRenderer>();
+        var guardDown = Place("GuardDown", 20, -1);
+        guardDown.AddComponent<SpriteRenderer>();
+        guard.AddComponent<Enemy>().DespairGo = guardDown;
         var teleportIn = Teleport("TeleportIn", 23, -2);
         var teleportOut = Teleport("TeleportOut", 40, 2);
         teleportIn.TeleportCouple = teleportOut;

@@ -23,7 +23,7 @@ namespace UnityEngine {
     public class GameObject : Object {
         public readonly Transform transform;
         public string tag = "Untagged";
-        public bool activeSelf { get; private set; } = true;
+        bool active = true;
         internal readonly List<Component> Components = new List<Component>();
 
         /// <summary>
@@ -35,10 +35,10 @@ namespace UnityEngine {
             Engine.Objects.Add(this);
         }
 
-        public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value) {
-            activeSelf = value;
+            active = value;
         }
 
         public T AddComponent<T>() where T : Component, new() {
