@@ -107,8 +107,9 @@ public class PlayerController : MonoBehaviour {
     }
     public void UseInvis() {
         if (InputControlLatch) return;
-        // Same 99% rule for light. The whole reserve is spent on one invisibility.
-        if (CurrentLightSource >= LightSourceCapacity - LightSourceCapacity / 100) {
+        // Same 99% rule for light, and none while already invisible. The whole reserve is spent on
+        // one invisibility.
+        if (!InvisFlag && CurrentLightSource >= LightSourceCapacity - LightSourceCapacity / 100) {
             CurrentLightSource = 0;
             StartCoroutine(InvisCor());
         }
@@ -119,12 +120,12 @@ public class PlayerController : MonoBehaviour {
     /// s, then fades back. InvisFlag stays true through both fades.
     /// </summary>
     IEnumerator InvisCor() {
+        InvisFlag = true;
         yield return null;
         var targetOp = 0.7f;
         var startOp = 1f;
         var currentOp = 1f;
         var opChangeRatio = 0.01f;
-        InvisFlag = true;
         while (targetOp < currentOp) {
             currentOp -= opChangeRatio;
             CharacterSprite.color = new Color(1f, 1f, 1f, currentOp);
@@ -143,8 +144,9 @@ public class PlayerController : MonoBehaviour {
     private void SetHorizontalMovement(float val) {
         // Below 0.5 in magnitude the walk animation is off, so 0 stops it.
         animator.SetBool("Walking", (Math.Abs(val) < 0.5f ? false : true));
-        // Mirrors the sprite by negating x scale once on turning left. The flipped flag keeps
-        // repeated calls from flipping it back and forth.
+        // Mirrors the sprite by negating x scale once on turning left, and back once on turning
+        // right, so it keeps facing its way when stopped. The flipped flag keeps repeated calls
+        // from flipping it back and forth.
         if (val < -0.1f && flipped == false) {
             flipped = true;
             var scale = gameObject.transform.localScale;
@@ -152,7 +154,7 @@ public class PlayerController : MonoBehaviour {
             gameObject.transform.localScale = new Vector3(-scale.x, scale.y, scale.z);
         }
 
-        if (flipped == true && val >= 0) {
+        if (flipped == true && val > 0.1f) {
             flipped = false;
             var scale = gameObject.transform.localScale;
 
@@ -163,6 +165,15 @@ public class PlayerController : MonoBehaviour {
     }
 
     private void Update() {
+        // Key presses are read once a frame here: FixedUpdate can run more or fewer times than
+        // once a frame, and would miss or repeat them.
+        // TEST: Invis
+        if (Input.GetKeyDown(KeyCode.U) && !InputControlLatch) {
+            CurrentLightSource = CurrentLightSource + LightSourceCapacity;
+            CurrentSoundSource = CurrentSoundSource + SoundSourceCapacity;
+        }
+
+        if (Input.GetKeyDown(KeyCode.I)) UseInvis();
         // The sliders show 0–1 fractions of capacity.
         soundSlider.value = CurrentSoundSource / SoundSourceCapacity;
         lightSlider.value = CurrentLightSource / LightSourceCapacity;
@@ -176,13 +187,6 @@ public class PlayerController : MonoBehaviour {
         else if (Input.GetKey(KeyCode.A)) SetHorizontalMovement(-speedSet);
         else SetHorizontalMovement(0);
 
-        // TEST: Invis
-        if (Input.GetKeyDown(KeyCode.U)) {
-            CurrentLightSource = CurrentLightSource + LightSourceCapacity;
-            CurrentSoundSource = CurrentSoundSource + SoundSourceCapacity;
-        }
-
-        if (Input.GetKeyDown(KeyCode.I)) UseInvis();
         // A left click both drains the hovered source and tries a knockdown on the hovered guard
         // in the same step.
         if (Input.GetMouseButton(0)) {

@@ -73,8 +73,8 @@ public class Source : Interactable {
 
         if (CurrentResourceAmount + val <= 0) {
             var prevVal = CurrentResourceAmount;
-            // IntensityRatio is not updated on this path, so visuals keep the last ratio.
             CurrentResourceAmount = 0;
+            IntensityRatio = 0;
             return Mathf.Sign(val) * prevVal;
         } else {
             CurrentResourceAmount = CurrentResourceAmount + val;
@@ -91,7 +91,7 @@ public class Source : Interactable {
     }
     protected override void OnMouseExit() {
         playerController.SetCurrentSource(null);
-        Interactable.SetMouseCursor(DefaultCursorType);
+        Interactable.SetMouseCursor(CursorTypeEnum.Default);
     }
 
     protected override void OnMouseDown() {
