@@ -6,9 +6,6 @@ using UnityEngine.UI;
 /// Start screen. The button loads the scene with build index 1.
 /// </summary>
 public class GameStart : MonoBehaviour {
-    public GameStart() {
-    }
-
     public void OnStartButtonClicked() {
         SceneManager.LoadScene(1);
     }

@@ -6,8 +6,6 @@ using UnityEngine;
 public class PatrolSoldier : MonoBehaviour {
     public Transform TargetPointTransform;
 
-    public PatrolSoldier() { }
-
     public void moveToPosition() {
         // Also activates the object, so calling it brings an inactive soldier into play.
         gameObject.SetActive(true);

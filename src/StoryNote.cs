@@ -11,8 +11,6 @@ public class StoryNote : Interactable {
     private UiManager uiManager;
     private PlayerController playerController;
     public string TechName;
-    public StoryNote() {
-    }
 
     public override void Interact() {
         base.Interact();

@@ -9,7 +9,6 @@ public class UiManager : MonoBehaviour {
     public Image GameOverImage;
     public GameObject EndGameQuestionGo;
     private PlayerController playerController;
-    public UiManager() { }
 
     public void DisplayStoryNode(Sprite storyNode) {
         StoryImage.sprite = storyNode;
