@@ -9,7 +9,6 @@ public class PatrolSoldier : MonoBehaviour {
     public void moveToPosition() {
         // Also activates the object, so calling it brings an inactive soldier into play.
         gameObject.SetActive(true);
-        var position = TargetPointTransform.position;
         gameObject.GetComponent<Rigidbody2D>().velocity = new Vector2(5, 0);
     }
 

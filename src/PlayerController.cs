@@ -143,7 +143,7 @@ public class PlayerController : MonoBehaviour {
 
     private void SetHorizontalMovement(float val) {
         // Below 0.5 in magnitude the walk animation is off, so 0 stops it.
-        animator.SetBool("Walking", (Math.Abs(val) < 0.5f ? false : true));
+        animator.SetBool("Walking", Math.Abs(val) >= 0.5f);
         // Mirrors the sprite by negating x scale once on turning left, and back once on turning
         // right, so it keeps facing its way when stopped. The flipped flag keeps repeated calls
         // from flipping it back and forth.
@@ -160,8 +160,7 @@ public class PlayerController : MonoBehaviour {
 
             gameObject.transform.localScale = new Vector3(-scale.x, scale.y, scale.z);
         }
-        Vector2 vel = new Vector2(val, 0);
-        rigidbody.velocity = vel;
+        rigidbody.velocity = new Vector2(val, 0);
     }
 
     private void Update() {
