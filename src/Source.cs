@@ -21,12 +21,12 @@ public class Source : Interactable {
     protected float IntensityRatio = 0;
 
     PlayerController playerController;
-    private GameManager gameManger;
+    private GameManager gameManager;
 
     // Start is called before the first frame update
     protected virtual void Start() {
         playerController = FindObjectOfType<PlayerController>();
-        gameManger = FindObjectOfType<GameManager>();
+        gameManager = FindObjectOfType<GameManager>();
     }
 
 
@@ -42,21 +42,21 @@ public class Source : Interactable {
                 // Empty fires at 5% or less, e.g. 5 of 100.
                 if (CurrentResourceAmount <= DefaultResourceAmount / 20) {
                     broadcastSendLatch = true;
-                    gameManger.BroadcastToAllGates(EventTechName);
+                    gameManager.BroadcastToAllGates(EventTechName);
                 }
                 break;
             case EventSendConditiion.FullUp:
                 // FullUp fires at 98% or more, e.g. 98 of 100.
                 if (CurrentResourceAmount >= DefaultResourceAmount - DefaultResourceAmount / 50) {
                     broadcastSendLatch = true;
-                    gameManger.BroadcastToAllGates(EventTechName);
+                    gameManager.BroadcastToAllGates(EventTechName);
                 }
                 break;
             case EventSendConditiion.HalfUp:
                 // HalfUp fires at 48% or more, e.g. 48 of 100.
                 if (CurrentResourceAmount >= DefaultResourceAmount / 2 - DefaultResourceAmount / 50) {
                     broadcastSendLatch = true;
-                    gameManger.BroadcastToAllGates(EventTechName);
+                    gameManager.BroadcastToAllGates(EventTechName);
                 }
                 break;
             case EventSendConditiion.None:

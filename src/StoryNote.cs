@@ -7,7 +7,7 @@ using UnityEngine;
 /// player until the next click.
 /// </summary>
 public class StoryNote : Interactable {
-    private Sprite storyNoteTexture;
+    private Sprite storyNoteSprite;
     private UiManager uiManager;
     private PlayerController playerController;
     public string TechName;
@@ -24,8 +24,8 @@ public class StoryNote : Interactable {
         uiManager = FindObjectOfType<UiManager>();
 
         // Resources.Load returns null when no sprite has this name.
-        storyNoteTexture = Resources.Load<Sprite>("Images/StoryNodes/" + TechName);
-        uiManager.DisplayStoryNode(storyNoteTexture);
+        storyNoteSprite = Resources.Load<Sprite>("Images/StoryNodes/" + TechName);
+        uiManager.DisplayStoryNode(storyNoteSprite);
     }
 
     protected override void OnMouseDown() {
