@@ -22,6 +22,6 @@ public class PatrolSoldier : MonoBehaviour {
         // Only x is compared, and the velocity is always positive. A target to the left is never
         // reached.
         float xDif = gameObject.transform.position.x - TargetPointTransform.position.x;
-        if (Mathf.Abs(xDif) <= 0.1) gameObject.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
+        if (Mathf.Abs(xDif) <= 0.1) gameObject.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
     }
 }
