@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of shared/jobs.md, played through the start as a player would.
+/// One test for each thing a player can do, played through the start as a player would.
 /// </summary>
 public class JobTests {
     /// <summary>
